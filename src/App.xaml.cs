@@ -1,0 +1,13 @@
+namespace AldaLio;
+
+public partial class App : global::Microsoft.Maui.Controls.Application
+{
+	/// <summary>
+	/// Sets the Shell as root page, so MainPage is created through the Shell's route template.
+	/// </summary>
+	public App ()
+	{
+		this.InitializeComponent();
+		MainPage = new AppShell();
+	}
+}
