@@ -50,9 +50,12 @@ public partial class MainPage : global::Microsoft.Maui.Controls.ContentPage
 		}
 	}
 
+	private int appearances;
+
 	protected override async void OnAppearing()
 	{
 		base.OnAppearing();
+		int appearance = ++appearances;
 
 		string imageUrl = "https://www.portal.example/banner.png";
 		// A changing timestamp query makes each appearance request a new URL instead of a cached
@@ -62,8 +65,9 @@ public partial class MainPage : global::Microsoft.Maui.Controls.ContentPage
 
 		await AnimatedImage.FadeTo(1, 1000);
 
-		// Pulses forever: each cycle grows to 1.05 then back to 1, 500 ms each, one second total.
-		while (true)
+		// Pulses until the page appears again: each cycle grows to 1.05 then back to 1, 500 ms each,
+		// one second total.
+		while (appearance == appearances)
 		{
 			await AnimatedImage.ScaleTo(1.05, 500);
 			await AnimatedImage.ScaleTo(1, 500);

@@ -59,14 +59,26 @@ public class AppTests
 		Assert.False(Shell.GetNavBarIsVisible(shell));
 	}
 
+	/// <summary>
+	/// Appearing again must keep one pulse going: a second loop would stall both.
+	/// </summary>
 	[Fact]
 	public void BannerLoadsFreshImageThenFadesInAndPulses()
 	{
-		var image = (Image)Launch().FindByName("AnimatedImage");
+		var page = Launch();
+		var image = (Image)page.FindByName("AnimatedImage");
 		Assert.StartsWith("https://www.portal.example/banner.png?t=", ((UriImageSource)image.Source).Uri.ToString());
 		WaitFor(() => image.Opacity == 1);
 		WaitFor(() => image.Scale > 1);
 		WaitFor(() => image.Scale == 1);
+		SynchronizationContext.SetSynchronizationContext(null);
+		((IPageController)page).SendDisappearing();
+		((IPageController)page).SendAppearing();
+		for (int i = 0; i < 3; i++)
+		{
+			WaitFor(() => image.Scale > 1);
+			WaitFor(() => image.Scale == 1);
+		}
 	}
 
 	[Fact]
