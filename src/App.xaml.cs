@@ -1,6 +1,6 @@
 namespace AldaLio;
 
-public partial class App : global::Microsoft.Maui.Controls.Application
+public partial class App : Application
 {
 	/// <summary>
 	/// Sets the Shell as root page, so MainPage is created through the Shell's route template.

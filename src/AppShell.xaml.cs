@@ -1,6 +1,6 @@
 namespace AldaLio;
 
-public partial class AppShell : global::Microsoft.Maui.Controls.Shell
+public partial class AppShell : Shell
 {
 	/// <summary>
 	/// Builds the Shell declared in AppShell.xaml; its nav bar is hidden there.

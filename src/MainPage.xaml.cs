@@ -7,7 +7,7 @@ using Microsoft.Maui.Networking;
 
 namespace AldaLio;
 
-public partial class MainPage : global::Microsoft.Maui.Controls.ContentPage
+public partial class MainPage : ContentPage
 {
 	public MainPage()
 	{
